@@ -1,0 +1,9 @@
+using System.Windows.Controls;
+using MediaOwl.Cryptos.ViewModels;
+
+namespace MediaOwl.Cryptos.Views
+{
+    public partial class CaesarChiffreView : UserControl
+    {
+    }
+}

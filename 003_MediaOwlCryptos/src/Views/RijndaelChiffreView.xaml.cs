@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace MediaOwl.Cryptos.Views
+{
+    public partial class RijndaelChiffreView : UserControl
+    {
+    }
+}
