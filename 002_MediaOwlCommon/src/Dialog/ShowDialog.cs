@@ -24,6 +24,8 @@ namespace MediaOwl.Common.Dialog
 
         private Action<TDialog> onConfigure;
 
+        private IDialogCapable parent;
+
         #endregion
 
         #region Constructors and Destructors
@@ -65,6 +67,18 @@ namespace MediaOwl.Common.Dialog
         }
 
         /// <summary>
+        /// Shows the dialog in the parent's dialog queue instead of through the window manager
+        /// </summary>
+        /// <param name="dialogParent"></param>
+        /// <returns></returns>
+        public ShowDialog<TDialog> In(IDialogCapable dialogParent)
+        {
+            this.parent = dialogParent;
+
+            return this;
+        }
+
+        /// <summary>
         ///   Executes the result using the specified context.
         /// </summary>
         /// <param name = "context">The context.</param>
@@ -79,7 +93,10 @@ namespace MediaOwl.Common.Dialog
             this.dialog.Completed +=
                 (s, a) => this.Completed(this, new ResultCompletionEventArgs { Error = this.dialog.DialogError });
 
-            IoC.Get<IWindowManager>().ShowDialog(this.dialog);
+            if (this.parent != null)
+                this.parent.ShowDialog(this.dialog);
+            else
+                IoC.Get<IWindowManager>().ShowDialog(this.dialog);
         }
 
         #endregion

@@ -1,0 +1,9 @@
+namespace MediaOwl.Common.ScreenManagement
+{
+    /// <summary>
+    /// Marks a screen with the extensions of <see cref="ExtendedScreen"/>.
+    /// </summary>
+    public interface IScreenExtensions
+    {
+    }
+}
