@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Threading;
 using Caliburn.Micro;
 using MediaOwl.Common.ScreenManagement;
+using MediaOwl.Cryptos.ViewModels;
 using Xunit;
 
 // IoC, Application.Current and the isolated storage are shared by the whole run.
@@ -19,12 +21,29 @@ namespace MediaOwl.Tests
     {
         public static void Start()
         {
-            var container = new CompositionContainer(new AssemblyCatalog(typeof(ExtendedScreen).Assembly));
+            var container = new CompositionContainer(new AggregateCatalog(new AssemblyCatalog(typeof(ExtendedScreen).Assembly), new AssemblyCatalog(typeof(CryptosViewModel).Assembly)));
             var batch = new CompositionBatch();
             batch.AddExportedValue<IWindowManager>(new WindowManager());
             batch.AddExportedValue<IEventAggregator>(new EventAggregator());
             container.Compose(batch);
             IoC.GetInstance = (type, key) => container.GetExportedValue<object>(key ?? AttributedModelServices.GetContractName(type));
+        }
+
+        /// <summary>
+        /// Collects each instance of T that IoC hands out from now on.
+        /// </summary>
+        public static List<T> Record<T>()
+        {
+            var handedOut = new List<T>();
+            var getInstance = IoC.GetInstance;
+            IoC.GetInstance = (type, key) =>
+                {
+                    var instance = getInstance(type, key);
+                    if (instance is T)
+                        handedOut.Add((T)instance);
+                    return instance;
+                };
+            return handedOut;
         }
 
         public static void WaitUntil(Func<bool> condition)

@@ -5,5 +5,9 @@ namespace MediaOwl.Cryptos.Views
 {
     public partial class CaesarChiffreView : UserControl
     {
+        public CaesarChiffreView()
+        {
+            InitializeComponent();
+        }
     }
 }

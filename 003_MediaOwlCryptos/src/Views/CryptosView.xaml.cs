@@ -4,5 +4,9 @@ namespace MediaOwl.Cryptos.Views
 {
     public partial class CryptosView : UserControl
     {
+        public CryptosView()
+        {
+            InitializeComponent();
+        }
     }
 }

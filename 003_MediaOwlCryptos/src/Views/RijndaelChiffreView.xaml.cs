@@ -4,5 +4,9 @@ namespace MediaOwl.Cryptos.Views
 {
     public partial class RijndaelChiffreView : UserControl
     {
+        public RijndaelChiffreView()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -5,5 +5,9 @@ namespace MediaOwl.Cryptos.Views
 {
     public partial class XorChiffreView : UserControl
     {
+        public XorChiffreView()
+        {
+            InitializeComponent();
+        }
     }
 }
