@@ -1,3 +1,4 @@
+using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using Caliburn.Micro;
 using MediaOwl.Common;
@@ -17,6 +18,7 @@ namespace MediaOwl.Tests
         public CryptosTests()
         {
             Program.Start();
+            IoC.Get<AggregateCatalog>().Catalogs.Add(new AssemblyCatalog(typeof(CryptosViewModel).Assembly));
             workspace = (CryptosViewModel)IoC.Get<IWorkspace>();
         }
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.Composition;
-using System.ComponentModel.Composition.Hosting;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Caliburn.Micro;
-using MediaOwl.Common.ScreenManagement;
-using MediaOwl.Cryptos.ViewModels;
+using MediaOwl.ViewModels;
 using Xunit;
 
 // IoC, Application.Current and the isolated storage are shared by the whole run.
@@ -15,18 +13,32 @@ using Xunit;
 namespace MediaOwl.Tests
 {
     /// <summary>
-    /// What the tests share: IoC pointed at a MEF container over MediaOwl.Common, waiting, files.
+    /// What the tests share: starting the program as the plug-in does, a ClientBin, waiting, files.
     /// </summary>
     public static class Program
     {
-        public static void Start()
+        public static ShellViewModel Start(string clientBin = null)
         {
-            var container = new CompositionContainer(new AggregateCatalog(new AssemblyCatalog(typeof(ExtendedScreen).Assembly), new AssemblyCatalog(typeof(CryptosViewModel).Assembly)));
-            var batch = new CompositionBatch();
-            batch.AddExportedValue<IWindowManager>(new WindowManager());
-            batch.AddExportedValue<IEventAggregator>(new EventAggregator());
-            container.Compose(batch);
-            IoC.GetInstance = (type, key) => container.GetExportedValue<object>(key ?? AttributedModelServices.GetContractName(type));
+            var app = new App();
+            app.Host.Source = new Uri(Path.Combine(clientBin ?? Path.Combine(AppContext.BaseDirectory, "ClientBin"), "MediaOwl.xap"));
+            app.Start();
+            return IoC.Get<ShellViewModel>();
+        }
+
+        /// <summary>
+        /// A ClientBin of the test's own: the built one, less the files named.
+        /// </summary>
+        public static string ClientBin(params string[] without)
+        {
+            var built = Path.Combine(AppContext.BaseDirectory, "ClientBin");
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            foreach (var file in Directory.GetFiles(built, "*", SearchOption.AllDirectories).Select(x => Path.GetRelativePath(built, x)).Except(without))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, file)));
+                File.Copy(Path.Combine(built, file), Path.Combine(folder, file));
+            }
+
+            return folder;
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace MediaOwl.Core.Modularity
 
         public DeploymentCatalog GetCatalog(Module module)
         {
-            return GetCatalog(module.Uri.AbsoluteUri);
+            return GetCatalog(module.Uri.ToString());
         }
 
         public Module GetModule(string absoluteUri)
