@@ -29,16 +29,12 @@ namespace System.Windows.Media.Imaging
     {
         private static readonly byte[] PngSignature = { 137, 80, 78, 71, 13, 10, 26, 10 };
 
-        public BitmapImage()
-        {
-        }
-
         public BitmapImage(Uri uriSource)
         {
             UriSource = uriSource;
         }
 
-        public Uri UriSource { get; set; }
+        public Uri UriSource { get; private set; }
 
         internal void Open()
         {
