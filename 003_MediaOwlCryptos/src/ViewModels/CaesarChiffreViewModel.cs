@@ -109,6 +109,8 @@ namespace MediaOwl.Cryptos.ViewModels
             {
                 textInput = value;
                 NotifyOfPropertyChange(() => TextInput);
+                NotifyOfPropertyChange(() => CanExecute);
+                NotifyOfPropertyChange(() => CanHack);
             }
         }
 

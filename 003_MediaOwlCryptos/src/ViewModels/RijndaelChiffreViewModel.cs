@@ -82,6 +82,7 @@ namespace MediaOwl.Cryptos.ViewModels
             {
                 textInput = value;
                 NotifyOfPropertyChange(() => TextInput);
+                NotifyOfPropertyChange(() => CanExecute);
             }
         }
 

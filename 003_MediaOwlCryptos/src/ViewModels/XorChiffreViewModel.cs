@@ -96,6 +96,7 @@ namespace MediaOwl.Cryptos.ViewModels
             {
                 textInput = value;
                 NotifyOfPropertyChange(() => TextInput);
+                NotifyOfPropertyChange(() => CanExecute);
             }
         }
 
