@@ -2,6 +2,7 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using MediaOwl.Common.ViewModels;
+using MediaOwl.Core.Modularity;
 using MediaOwl.ViewModels;
 using Xunit;
 
@@ -51,6 +52,7 @@ namespace MediaOwl.Tests
             Assert.Same(workspace, main.ActiveItem);
             Assert.True(((Caliburn.Micro.Screen)workspace).IsActive);
             Assert.True(screen.Modules.Single().Loaded);
+            Assert.NotNull(Caliburn.Micro.IoC.Get<IModuleManager>().GetCatalog(screen.Modules.Single()));
 
             Common.Run.Coroutine(main.ShowModules());
 
