@@ -82,7 +82,7 @@ namespace MediaOwl.Common.ViewModels
         public void WithPicture(BitmapSource bitmapImage, string title)
         {
             picture = bitmapImage;
-            DisplayName = string.Format(title);
+            DisplayName = title;
 
             Run.Coroutine(LoadImage());
         }
@@ -90,7 +90,7 @@ namespace MediaOwl.Common.ViewModels
         public void WithPicture(Uri imageUri, string title)
         {
             picture = new BitmapImage(imageUri);
-            DisplayName = string.Format(title);
+            DisplayName = title;
 
             Run.Coroutine(LoadImage());
         }
