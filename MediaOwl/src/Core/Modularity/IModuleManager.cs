@@ -25,6 +25,6 @@ namespace MediaOwl.Core.Modularity
 
         DeploymentCatalog GetCatalog(Module module);
 
-        Module GetModule(string absoluteUri);
+        Module GetModule(string uri);
     }
 }

@@ -67,23 +67,23 @@ namespace MediaOwl.Core.Modularity
             return GetCatalog(module.Uri.ToString());
         }
 
-        public Module GetModule(string absoluteUri)
+        public Module GetModule(string uri)
         {
             // Throws KeyNotFoundException for a URI not set by SetModules.
-            return modules[absoluteUri];
+            return modules[uri];
         }
         #endregion // IModuleManager Members
 
         #region Internal methods
 
-        internal void RemoveCatalog(string absoluteUri)
+        internal void RemoveCatalog(string uri)
         {
             // Removing a catalog that was never added does nothing.
-            if (catalogs.ContainsKey(absoluteUri))
+            if (catalogs.ContainsKey(uri))
             {
-                catalogs.Remove(absoluteUri);
+                catalogs.Remove(uri);
 
-                modules[absoluteUri].Loaded = false;
+                modules[uri].Loaded = false;
             }
         }
 
