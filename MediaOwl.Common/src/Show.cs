@@ -43,26 +43,26 @@ namespace MediaOwl.Common
         /// Shows an indeterminate indicator, or reuses the parent's current one if it is already
         /// busy.
         /// </summary>
-        public static ShowBusy Busy(IBusyCapable busyViewModel)
+        public static ShowBusy Busy(IBusyCapable parent)
         {
-            return new ShowBusy(busyViewModel);
+            return new ShowBusy(parent);
         }
 
         /// <summary>
         /// With DialogBusyViewModel, a target above 0 switches to percentage progress, and a target
         /// at or below 0 leaves the indicator as it was.
         /// </summary>
-        public static ShowBusy Busy(IBusyCapable busyViewModel, double targetValue)
+        public static ShowBusy Busy(IBusyCapable parent, double targetValue)
         {
-            return new ShowBusy(busyViewModel, targetValue);
+            return new ShowBusy(parent, targetValue);
         }
 
         /// <summary>
         /// Hides the parent's indicator and completes at once.
         /// </summary>
-        public static ShowBusy NotBusy(IBusyCapable busyViewModel)
+        public static ShowBusy NotBusy(IBusyCapable parent)
         {
-            return new ShowBusy(busyViewModel, true);
+            return new ShowBusy(parent, true);
         }
 
         /// <summary>

@@ -35,16 +35,16 @@ namespace MediaOwl.Common.Busy
         /// <summary>
         /// Starts an indeterminate indicator; the target of 0 leaves progress undetermined.
         /// </summary>
-        public ShowBusy(IBusyCapable target)
+        public ShowBusy(IBusyCapable parent)
         {
-            this.parent = target;
+            this.parent = parent;
             this.targetValue = 0;
             this.notBusy = false;
         }
 
-        public ShowBusy(IBusyCapable target, double targetValue)
+        public ShowBusy(IBusyCapable parent, double targetValue)
         {
-            this.parent = target;
+            this.parent = parent;
             this.targetValue = targetValue;
             this.notBusy = false;
         }
@@ -53,9 +53,9 @@ namespace MediaOwl.Common.Busy
         /// With notBusy true, Execute hides the indicator instead, and the target value stays 0 and
         /// is not used.
         /// </summary>
-        public ShowBusy(IBusyCapable target, bool notBusy)
+        public ShowBusy(IBusyCapable parent, bool notBusy)
         {
-            this.parent = target;
+            this.parent = parent;
             this.notBusy = notBusy;
         }
 
