@@ -9,12 +9,11 @@ namespace MediaOwl.Cryptos.Services
     {
         public string Encrypt(string text, int key)
         {
-            var coder = new StringBuilder(text);
             var result = new StringBuilder(text.Length);
 
             for (int i = 0; i < text.Length; i++)
             {
-                var c = coder[i];
+                var c = text[i];
                 // XOR with the same key is its own inverse, which is why Decrypt just calls
                 // Encrypt; the result is cut to 16 bits by the char cast.
                 c = (char)(c ^ key);
@@ -34,8 +33,8 @@ namespace MediaOwl.Cryptos.Services
             var oneTimePad = GetOneTimePad(text.Length);
             // Each character is XORed with the pad digit character at the same index, so the pad
             // must be at least as long as the text.
-            var coder = text.Select((c, i) => (char)(c ^ oneTimePad[i]));
-            return coder.Aggregate(string.Empty, (current, c) => current + c);
+            return text.Select((c, i) => (char)(c ^ oneTimePad[i]))
+                .Aggregate(string.Empty, (current, c) => current + c);
         }
 
         public string DecryptOneTimePad(string text)

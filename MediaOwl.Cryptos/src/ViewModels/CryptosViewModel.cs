@@ -15,9 +15,7 @@ namespace MediaOwl.Cryptos.ViewModels
         [ImportingConstructor]
         public CryptosViewModel([ImportMany(AllowRecomposition = true)]IEnumerable<IWorkitem<CryptosViewModel>> childScreens)        
         {
-            // The imported sequence is cast with as; if the runtime type does not fit,
-            // ChildScreens becomes null.
-            ChildScreens = childScreens as IEnumerable<IWorkitem<IWorkspace>>;
+            ChildScreens = childScreens;
 
             DisplayName = Captions.ModuleTitle;
             Order = 5;

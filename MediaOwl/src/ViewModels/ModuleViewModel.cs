@@ -121,7 +121,6 @@ namespace MediaOwl.ViewModels
             // remaining modules are still attempted.
             var hasError = false;
 
-            Action onSuccess = null;
             Action<Exception> onFail = x =>
                                            {
                                                hasError = true;
@@ -143,7 +142,7 @@ namespace MediaOwl.ViewModels
             // Each load is yielded, so modules load one after another in list order.
             foreach (var uri in uriList)
             {
-                yield return moduleManager.LoadModule(uri, onSuccess = () => NotifyOfPropertyChange(() => Modules), onFail);
+                yield return moduleManager.LoadModule(uri, () => NotifyOfPropertyChange(() => Modules), onFail);
             }
 
             if (!hasError)
