@@ -44,7 +44,7 @@ namespace MediaOwl.Cryptos.Services
 
         private static string GetOneTimePad(int length)
         {
-            var prime = string.Empty;
+            var primeDigits = string.Empty;
             // Sieve flags for 0 to 500; only indices from 2 up are read.
             var nonPrime = new bool[501];
             for (int i = 0; i < nonPrime.Length; i++)
@@ -68,20 +68,20 @@ namespace MediaOwl.Cryptos.Services
             for (int i = 2; i < nonPrime.Length; i++)
             {
                 if (!nonPrime[i])
-                    prime += i;
+                    primeDigits += i;
             }
             var result = string.Empty;
-            var ii = 0;
+            var index = 0;
 
             // Repeats the digit string from its start until the pad reaches the requested length;
             // for length zero the result is empty.
             while (result.Length < length)
             {
-                result += prime[ii];
-                ii++;
-                if (ii == prime.Length)
+                result += primeDigits[index];
+                index++;
+                if (index == primeDigits.Length)
                 {
-                    ii = 0;
+                    index = 0;
                 }
             }
             
