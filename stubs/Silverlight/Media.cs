@@ -42,7 +42,7 @@ namespace System.Windows.Media.Imaging
             var header = new byte[24];
             using (var stream = File.OpenRead(UriSource.LocalPath))
             {
-                if (stream.Read(header, 0, header.Length) < header.Length || !header.AsSpan(0, 8).SequenceEqual(PngSignature))
+                if (stream.Read(header, 0, header.Length) < header.Length || !header.AsSpan(0, PngSignature.Length).SequenceEqual(PngSignature))
                     throw new InvalidDataException("Not a PNG image: " + UriSource);
             }
 
